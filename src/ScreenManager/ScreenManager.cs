@@ -282,7 +282,7 @@ namespace Pixo.ScreenManager
 
             spriteBatch.Draw(blankTexture,
                                 new Rectangle(0, 0, viewport.Width, viewport.Height),
-                                new Color(0, 0, 0, (byte)alpha));
+                                new Color(0, 0, 0, alpha));
 
             spriteBatch.End();
         }

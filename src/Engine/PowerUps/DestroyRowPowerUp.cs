@@ -1,6 +1,5 @@
 using System.Linq;
 using Pixo.Engine.GameBoard;
-using Pixo.Engine.Screens;
 using Pixo.Engine;
 namespace Pixo.Engine.PowerUps
 {

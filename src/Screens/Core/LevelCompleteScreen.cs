@@ -187,7 +187,7 @@ namespace Pixo.Screens.Core
                 var iScreenBackgroundWidth = 765;
                 var iScreenBackgroundHeight = 530;
                 var ScreenBackgroundPosition = new Rectangle(viewport.Width/2 - iScreenBackgroundWidth/2,viewport.Height/2 - iScreenBackgroundHeight/2, iScreenBackgroundWidth, iScreenBackgroundHeight);
-                var fadeColor = new Color(255, 255, 255, (byte)TransitionAlpha);
+                var fadeColor = new Color(255, 255, 255, TransitionAlpha);
 
                 spriteBatch.Begin();
 

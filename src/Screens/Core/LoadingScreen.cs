@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Pixo.ScreenManager;
-using Pixo.Screens.Games;
 using Pixo.Engine.GameBoard;
 using Pixo.Screens.Menu;
 using Pixo.Engine;
@@ -64,13 +63,16 @@ namespace Pixo.Screens.Core
             this.TransitionOnTime = TimeSpan.FromSeconds(3.0);
             Viewport viewport = screenManager.GraphicsDevice.Viewport;
 
-            // The coin animation is added as a game component elsewhere, so UnloadContent must
+            // The coin animation is added as a game component here, so UnloadContent must
             // remove it or it keeps drawing after this screen is gone.
             Medalla1 = new AnimationComponent(screenManager.Game, "Textures/coin-calavera", 100, 100);
             Medalla1.Position = new Vector2(viewport.Width - 200, viewport.Height - 200);
             Medalla1.Loop = true;
             Medalla1.FrameDelay = 66;
             Medalla1.Play();
+            // Updated as a game component, but drawn by Draw, only while this screen shows.
+            Medalla1.UseDraw = false;
+            screenManager.Game.Components.Add(Medalla1);
 
             // These world strings name non-game destinations with no story image; returning early
             // leaves HistoryImage null, which printTransitionText checks before drawing.
@@ -237,6 +239,8 @@ namespace Pixo.Screens.Core
                 printTransitionText(GetStage(stage),0, true);
                 printTransitionWorld(world,50);
             }
+
+            Medalla1.Draw(gameTime, ScreenManager.SpriteBatch);
 
 
 

@@ -201,7 +201,7 @@ namespace Pixo.Screens.Core
                 // Centres the 539×454 background; on an 800×600 viewport the top-left corner is
                 // (131, 73).
                 var ScreenBackgroundPosition = new Rectangle(viewport.Width/2 - iScreenBackgroundWidth/2,viewport.Height/2 - iScreenBackgroundHeight/2, iScreenBackgroundWidth, iScreenBackgroundHeight);
-                var fadeColor = new Color(255, 255, 255, (byte)TransitionAlpha);
+                var fadeColor = new Color(255, 255, 255, TransitionAlpha);
 
                 spriteBatch.Begin();
                
@@ -224,7 +224,7 @@ namespace Pixo.Screens.Core
                 Vector2 textSize = font.MeasureString(message);
                 Vector2 textPosition = (viewportSize - textSize) / 2;
 
-                var fadeColor = new Color(255, 255, 255, (byte)TransitionAlpha);
+                var fadeColor = new Color(255, 255, 255, TransitionAlpha);
 
                 spriteBatch.Begin();
 

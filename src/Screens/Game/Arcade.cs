@@ -1,10 +1,7 @@
 #region Using Statements
 using System;
 using Pixo.Engine;
-using Pixo.Engine.Driver;
 using Pixo.Engine.GameBoard;
-using Pixo.Engine.Helpers;
-using Pixo.Engine.Particles;
 using Pixo.Engine.Players;
 using Pixo.ScreenManager;
 using Pixo.Screens.Core;

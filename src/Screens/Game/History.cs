@@ -2,19 +2,13 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Pixo.Engine.Scenes;
 using Pixo.ScreenManager;
-using Pixo.Engine.SpriteLayers;
-using Pixo.Engine.Tweens;
 using Microsoft.Xna.Framework.GamerServices;
 using Pixo.Engine.Players;
 using Pixo.Engine.Worlds;
 using System.Xml.Serialization;
 using Pixo.Screens.Core;
 using Pixo.Screens.Menu;
-using Pixo.Administration;
-using Pixo.Graphics;
-using Pixo.Localization;
 
 namespace Pixo.Screens.Game
 {

@@ -438,7 +438,7 @@ namespace Pixo.Screens.Game
                 ScoreClear.Draw(spriteBatch, Vector2.Zero);
 
              // GameMode is read from the GameData type, not from this screen's GameData field.
-             if (Engine.GameBoard.GameData.GameMode == Engine.GameBoard.GameMode.Beginer)
+             if (Engine.GameBoard.GameData.GameMode == Engine.GameBoard.GameMode.Story)
             {
                 // Levels are shown from 1: IndexWorldLevel 0 shows "level 1".
                 spriteBatch.DrawString(World.LevelFont, string.Format("{0} {1}", "level", GameData.IndexWorldLevel + 1), titlePosition, Color.White);

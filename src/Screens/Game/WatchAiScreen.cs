@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Input;
 using System;
 using Pixo.Engine;
 using Pixo.Engine.GameBoard;
-using Pixo.Engine.Procedures;
 using Pixo.ScreenManager;
 using Pixo.Screens.Core;
 using Pixo.Screens.Menu;

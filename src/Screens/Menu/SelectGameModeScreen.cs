@@ -12,6 +12,11 @@ namespace Pixo.Screens.Menu
         int tick = 0;
 
         /// <summary>
+        /// About half a minute of updates left idle starts the computer playing alone.
+        /// </summary>
+        const int IdleTicksBeforeWatchAi = 1800;
+
+        /// <summary>
         /// Constructor fills in the menu contents.
         /// </summary>
         public SelectGameModeScreen() : base("Game Mode")
@@ -42,6 +47,7 @@ namespace Pixo.Screens.Menu
             MenuEntries.Add(myRecordsEntry);
             MenuEntries.Add(watchAiGameEntry);
             MenuEntries.Add(creditsGameEntry);
+            MenuEntries.Add(challengeGameEntry);
         }
 
 
@@ -120,6 +126,14 @@ namespace Pixo.Screens.Menu
             else
             {
                 tick = 0;
+            }
+
+            if (tick == IdleTicksBeforeWatchAi)
+            {
+                PixoGame game = ScreenManager.Game as PixoGame;
+
+                Engine.GameBoard.GameData.GameMode = Engine.GameBoard.GameMode.Watch;
+                LoadingScreen.Load(ScreenManager, true, game.GameData.GetActualWorld().DubTematica, -3, ControllingPlayer ?? PlayerIndex.One, new Game.WatchAiScreen());
             }
 
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
