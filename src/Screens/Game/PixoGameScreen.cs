@@ -265,8 +265,8 @@ namespace Pixo.Screens.Game
                 movil_position2.X = (float)World.MovilTexture.Width;
             }
 
-            // While the Guide is open the timer stops and GamerServices is pumped; when it closes,
-            // pause is cleared on every frame.
+            // While the Guide is open the timer stops and GamerServices is pumped; otherwise the
+            // pause and the timer stay as the pause, quit and level complete popups set them.
             if (Guide.IsVisible)
             {
                 IsPaused = true;
@@ -275,8 +275,6 @@ namespace Pixo.Screens.Game
             }
             else
             {
-                IsPaused = false;
-                T1.encendido = true;
                 base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
             }
         }
