@@ -66,8 +66,8 @@ namespace Pixo.Screens.Core
         {
 
 
-            // Needs ControllingPlayer to be set; the raw key check below runs again on every frame
-            // the key stays down.
+            // Needs ControllingPlayer to be set. Only a new press counts, so the press that closed
+            // the level complete box does not close this screen as well.
             int playerIndex = (int)ControllingPlayer.Value;
 
             // Look up inputs for the active player profile.
@@ -77,7 +77,7 @@ namespace Pixo.Screens.Core
 
 
             // Enter, Space or A only closes the screen and raises no event.
-            if (keyboardState.IsKeyDown(Keys.Enter) || keyboardState.IsKeyDown(Keys.Space) || gamePadState.IsButtonDown(Buttons.A))
+            if (input.IsNewKeyPress(Keys.Enter, ControllingPlayer, out PlayerIndex player) || input.IsNewKeyPress(Keys.Space, ControllingPlayer, out player) || input.IsNewButtonPress(Buttons.A, ControllingPlayer, out player))
             {
                 ExitScreen();
             }
