@@ -64,23 +64,31 @@ namespace Pixo.Tests
             }
         }
 
+        /// <summary>
+        /// Plays the world's third level to its end and beats its boss.
+        /// </summary>
+        private static void BeatTheBossOfWorld(GameDriver g, int world)
+        {
+            g.ToModeMenu();
+            GameData.Instance.IndexWorld = world;
+            GameData.Instance.IndexWorldLevel = 2;
+            g.Choose(0);
+            ClearPicture(PlayerOf(g.WaitFor<History>(3000)).GameBoard);
+            g.WaitFor<LevelCompleteScreen>();
+            g.Press(Keys.Enter);
+
+            var boss = g.WaitFor<VersusHistory>(3000);
+            ((Player)GameDriver.Get<IAIPlayer>(boss, "AIPlayer")).Vida.vida = 0;
+            g.WaitFor<LevelCompleteScreen>();
+            g.Press(Keys.Enter);
+        }
+
         [Fact]
         public void AfterTheThirdLevelTheBossIsFoughtAndTheNextWorldFollows()
         {
             using (var g = new GameDriver())
             {
-                g.ToModeMenu();
-                GameData.Instance.IndexWorldLevel = 2;
-                g.Choose(0);
-                ClearPicture(PlayerOf(g.WaitFor<History>(3000)).GameBoard);
-                g.WaitFor<LevelCompleteScreen>();
-                g.Press(Keys.Enter);
-
-                var boss = g.WaitFor<VersusHistory>(3000);
-                ((Player)GameDriver.Get<IAIPlayer>(boss, "AIPlayer")).Vida.vida = 0;
-                g.WaitFor<LevelCompleteScreen>();
-                g.Press(Keys.Enter);
-
+                BeatTheBossOfWorld(g, 0);
                 g.WaitFor<History>(3000);
                 Assert.Equal(1, GameData.Instance.IndexWorld);
                 Assert.Equal(0, GameData.Instance.IndexWorldLevel);
@@ -92,19 +100,7 @@ namespace Pixo.Tests
         {
             using (var g = new GameDriver())
             {
-                g.ToModeMenu();
-                GameData.Instance.IndexWorld = 4;
-                GameData.Instance.IndexWorldLevel = 2;
-                g.Choose(0);
-                ClearPicture(PlayerOf(g.WaitFor<History>(3000)).GameBoard);
-                g.WaitFor<LevelCompleteScreen>();
-                g.Press(Keys.Enter);
-
-                var boss = g.WaitFor<VersusHistory>(3000);
-                ((Player)GameDriver.Get<IAIPlayer>(boss, "AIPlayer")).Vida.vida = 0;
-                g.WaitFor<LevelCompleteScreen>();
-                g.Press(Keys.Enter);
-
+                BeatTheBossOfWorld(g, 4);
                 g.WaitFor<WinScreen>();
                 Assert.Contains(g.Screens.GetScreens(), s => s is NewRecord);
             }
