@@ -66,17 +66,9 @@ namespace Pixo.Screens.Core
         {
 
 
-            // Needs ControllingPlayer to be set. Only a new press counts, so the press that closed
-            // the level complete box does not close this screen as well.
-            int playerIndex = (int)ControllingPlayer.Value;
-
-            // Look up inputs for the active player profile.
-            KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
-            GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
-
-
-
-            // Enter, Space or A only closes the screen and raises no event.
+            // Only a new press counts, so the press that closed the level complete box does not
+            // close this screen as well. Enter, Space or A only closes the screen and raises no
+            // event.
             if (input.IsNewKeyPress(Keys.Enter, ControllingPlayer, out PlayerIndex player) || input.IsNewKeyPress(Keys.Space, ControllingPlayer, out player) || input.IsNewButtonPress(Buttons.A, ControllingPlayer, out player))
             {
                 ExitScreen();
