@@ -112,20 +112,20 @@ namespace Pixo.Tests
         /// </summary>
         public static T Get<T>(object target, string name)
         {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (field != null) return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(name);
+            return (T)Field(target, name).GetValue(target);
         }
 
         public static void Set(object target, string name, object value)
         {
+            Field(target, name).SetValue(target, value);
+        }
+
+        private static FieldInfo Field(object target, string name)
+        {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
                 var field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (field != null) { field.SetValue(target, value); return; }
+                if (field != null) return field;
             }
             throw new MissingFieldException(name);
         }

@@ -23,6 +23,11 @@ namespace Pixo.Tests
             return GameDriver.Get<Player>(screen, "ActivePlayer");
         }
 
+        private static Player BossOf(GameScreen screen)
+        {
+            return (Player)GameDriver.Get<IAIPlayer>(screen, "AIPlayer");
+        }
+
         /// <summary>
         /// Uncovers the rest of the picture as a power-up does: its cells cleared, then refilled.
         /// </summary>
@@ -78,7 +83,7 @@ namespace Pixo.Tests
             g.Press(Keys.Enter);
 
             var boss = g.WaitFor<VersusHistory>(3000);
-            ((Player)GameDriver.Get<IAIPlayer>(boss, "AIPlayer")).Vida.vida = 0;
+            BossOf(boss).Vida.vida = 0;
             g.WaitFor<LevelCompleteScreen>();
             g.Press(Keys.Enter);
         }
@@ -239,7 +244,7 @@ namespace Pixo.Tests
                 g.Choose(5);
                 var versus = g.WaitFor<Versus>(3000);
                 Player player = PlayerOf(versus);
-                var boss = (Player)GameDriver.Get<IAIPlayer>(versus, "AIPlayer");
+                Player boss = BossOf(versus);
 
                 g.Swap(player, GameDriver.FindScoringSwap(player.GameBoard.OriginalMatrix));
                 g.Swap(player, GameDriver.FindScoringSwap(player.GameBoard.OriginalMatrix));
@@ -251,7 +256,7 @@ namespace Pixo.Tests
                 g.Press(Keys.Enter);
                 versus = g.WaitFor<Versus>(3000);
 
-                ((Player)GameDriver.Get<IAIPlayer>(versus, "AIPlayer")).Vida.vida = 0;
+                BossOf(versus).Vida.vida = 0;
                 g.WaitFor<LevelCompleteScreen>();
             }
         }
