@@ -518,9 +518,7 @@ namespace Pixo.Engine
         {
             this.Cancion = new Audio("song", AudioFileName, this.MediaAudioPathWithContent);
             this.FxClear = new Audio("fx", AudioFxClearFileName, this.MediaAudioPathWithContent);
-            // FxSpecial is loaded from the clear sound file name, not
-            // AudioFxSpecialPicrossFileName.
-            this.FxSpecial = new Audio("fx", this.AudioFxClearFileName, this.MediaAudioPathWithContent);
+            this.FxSpecial = new Audio("fx", this.AudioFxSpecialPicrossFileName, this.MediaAudioPathWithContent);
             this.FxMiss = new Audio("fx", AudioFxMissFileName, this.MediaAudioPathWithContent);
 
             this.BackgroundTexture = content.Load<Texture2D>(this.BackgroundTextureWithPath);
@@ -549,7 +547,7 @@ namespace Pixo.Engine
         {
             this.Cancion = new Audio("song", AudioFileName, this.MediaAudioPathWithContent);
             this.FxClear = new Audio("fx", AudioFxClearFileName, this.MediaAudioPathWithContent);
-            this.FxSpecial = new Audio("fx", this.AudioFxClearFileName, this.MediaAudioPathWithContent);
+            this.FxSpecial = new Audio("fx", this.AudioFxSpecialPicrossFileName, this.MediaAudioPathWithContent);
             this.FxMiss = new Audio("fx", AudioFxMissFileName, this.MediaAudioPathWithContent);
 
 

@@ -127,13 +127,14 @@ namespace Pixo.Tests
         [Fact]
         public void ComputerPlayersEachChooseAScoringMove()
         {
-            // Swaps around (2, 2) line up kind 0 away from the picture; swaps around (6, 6) line
-            // up kind 0 on row 6, whose cells 4 to 6 are the picture.
+            // Swaps around (2, 2) line up three of kind 0 away from the picture; swaps into (6, 6)
+            // line up four of kind 0 on row 6, whose cells 4 to 6 are the picture. The plain board
+            // has no scoring swap at all.
             char[] map = NoPicture.ToCharArray();
             map[6 * 8 + 4] = map[6 * 8 + 5] = map[6 * 8 + 6] = '1';
             GameBoardMap board = Board(new string(map));
             board.OriginalMatrix[1, 2] = 0;
-            board.OriginalMatrix[4, 6] = board.OriginalMatrix[5, 6] = 0;
+            board.OriginalMatrix[4, 6] = board.OriginalMatrix[5, 6] = board.OriginalMatrix[7, 6] = 0;
             AssertNoLine(board.OriginalMatrix);
             Witches.Reset();
 
@@ -142,6 +143,10 @@ namespace Pixo.Tests
                 ai.GameBoard = board;
                 Move move = ai.GetBestMove(Witches);
                 Assert.True(MakesLine(board.OriginalMatrix, move), ai.GetType().Name + " " + move);
+                Assert.Equal(new Point(6, 6), new Point(move.I, move.J));
+
+                ai.GameBoard = Board();
+                Assert.True(ai.GetBestMove(Witches).IsEmpty(), ai.GetType().Name);
             }
         }
 
@@ -242,6 +247,15 @@ namespace Pixo.Tests
                 Assert.Equal(home, tile.Position);
                 Assert.False(tile.IsMoving);
                 Assert.True(table.Player.AllowInput);
+
+                // A target off the two-pixel steps, as zoom 0.8 on 48-pixel tiles gives, is
+                // reached and the glide ends.
+                var glide = new GameObject(null, 0.8f);
+                glide.Move(new Vector2(1, 1), Vector2.Zero, 0.8f);
+                for (int n = 1; n <= 40; n++)
+                    glide.Update(new GameTime(TimeSpan.FromMilliseconds(17 * n), TimeSpan.FromMilliseconds(17)));
+                Assert.False(glide.IsMoving);
+                Assert.Equal(new Vector2(48 * 0.8f), glide.Position);
             }
         }
     }

@@ -131,6 +131,16 @@ namespace Pixo.Tests
                 Assert.NotSame(history, retry);
                 Assert.Equal(1, GameData.Instance.IndexWorldLevel);
                 Assert.Equal(0, GameData.Instance.Score);
+
+                // Left to count down, the box cancels once and goes through the records.
+                RunOutOfTime(retry);
+                var box = g.WaitFor<MessageBoxScreen>();
+                int cancels = 0;
+                box.Cancelled += (s, e) => cancels++;
+                GameDriver.Set(box, "cuentaAtras", 0);
+                g.WaitFor<NewRecord>(3000);
+                g.WaitFor<SelectGameModeScreen>(3000);
+                Assert.Equal(1, cancels);
             }
         }
 

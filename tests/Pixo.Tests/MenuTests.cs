@@ -38,6 +38,13 @@ namespace Pixo.Tests
 
                 g.Press(Keys.Escape);
                 g.WaitFor<MainMenuScreen>();
+                g.Press(Keys.Enter);
+                g.WaitFor<SelectGameModeScreen>();
+                Assert.Single(g.Game.Components.OfType<EasyStorage.SaveDevice>());
+                Assert.Single(g.Screens.GetScreens().OfType<SelectGameModeScreen>());
+
+                g.Press(Keys.Escape);
+                g.WaitFor<MainMenuScreen>();
                 g.Press(Keys.Escape);
                 g.WaitFor<MessageBoxScreen>();
                 bool exiting = false;

@@ -5,8 +5,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Pixo.Engine.GameBoard
 {
     /// <summary>
-    /// Board tile or cursor sprite that glides toward a target cell in fixed pixel steps, at most
-    /// one step per FrameRate milliseconds.
+    /// Board tile or cursor sprite that glides toward a target cell in steps of at most Velocidad
+    /// pixels, at most one step per FrameRate milliseconds.
     /// </summary>
     public class GameObject
     {
@@ -83,25 +83,24 @@ namespace Pixo.Engine.GameBoard
         {
             if (IsMoving)
             {
-                // Each step moves exactly Velocidad pixels per axis, so the target is reached only
-                // when both distances are multiples of Velocidad.
+                // Each step moves Velocidad pixels per axis, or less to land on the target.
                 if ((gameTime.TotalGameTime - _lastTime).TotalMilliseconds >= FrameRate)
                 {
                     _lastTime = gameTime.TotalGameTime;
                     if (Position.X != _positionFinal.X)
                     {
                         if (Position.X < _positionFinal.X)
-                            Position = new Vector2(Position.X + Velocidad, Position.Y);
+                            Position = new Vector2(Math.Min(Position.X + Velocidad, _positionFinal.X), Position.Y);
                         else
-                            Position =  new Vector2(Position.X - Velocidad, Position.Y);
+                            Position =  new Vector2(Math.Max(Position.X - Velocidad, _positionFinal.X), Position.Y);
                     }
 
                     if (Position.Y != _positionFinal.Y)
                     {
                         if (Position.Y < _positionFinal.Y)
-                            Position = new Vector2(Position.X, Position.Y + Velocidad);
+                            Position = new Vector2(Position.X, Math.Min(Position.Y + Velocidad, _positionFinal.Y));
                         else
-                            Position = new Vector2(Position.X, Position.Y - Velocidad);
+                            Position = new Vector2(Position.X, Math.Max(Position.Y - Velocidad, _positionFinal.Y));
                     }
 
                     // Movement ends only on an exact match on both axes.

@@ -125,9 +125,9 @@ namespace Pixo.Engine.Players
         {
             Solve(world); // Faz e calcula as pontuações
 
-            // Solve adds a list only when it is non-empty, but if the whole board gives no
-            // candidate, ChoosenMovesInternal is empty and this index throws.
-            return ChoosenMovesInternal[0][0];
+            // bestMove carries over from cell to cell in Solve, so the last list holds the best
+            // move of the whole board. No list means no swap scores: an empty move.
+            return ChoosenMovesInternal.Count > 0 ? ChoosenMovesInternal[ChoosenMovesInternal.Count - 1][0] : new Move();
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace Pixo.Engine.Players
                 if (!move.IsEmpty()) list.Add(move);
             }
             //verifica o de baixo
-            if (i + 1 < MatrixTest.GetLength(1))
+            if (i + 1 < MatrixTest.GetLength(0))
             {
                 revertMove = new Move(i + 1, j, i, j);
                 DoMoveTest(revertMove);
@@ -439,7 +439,7 @@ namespace Pixo.Engine.Players
                         {
                             clone2[i - 1, j] = clone2[i - 2, j] = clone2[i, j] = -1;
                             AddTilesCleared(current, 3);
-                            for (var p = i - 2; p >= 0; p--)
+                            for (var p = i - 3; p >= 0; p--)
                             {
                                 if (current != clone[p, j]) break;
                                 clone2[p, j] = -1;
@@ -629,9 +629,7 @@ namespace Pixo.Engine.Players
                                 result ++;
                             }
                         }
-                        // The J bound is checked against GetLength(0) of the picross map, which
-                        // matches the other dimension only on a square map.
-                        if (j + 1 < GameBoard.PicrossMap.GetLength(0))
+                        if (j + 1 < GameBoard.PicrossMap.GetLength(1))
                         {
                             if (GameBoard.PicrossMap[i, j + 1] == 1)
                             {

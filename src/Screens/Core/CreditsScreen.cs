@@ -78,6 +78,7 @@ namespace Pixo.Screens.Core
         /// </summary>
         public override void UnloadContent()
         {
+            content.Unload();
             base.UnloadContent();
         }
         #endregion

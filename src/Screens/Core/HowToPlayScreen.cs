@@ -65,6 +65,7 @@ namespace Pixo.Screens.Core
 
         public override void UnloadContent()
         {
+            content.Unload();
             base.UnloadContent();
         }
 

@@ -150,7 +150,10 @@ namespace Pixo.Screens.Core
             if (isGameOverScreen)
             {
                 // Ticks at most once per frame, and only after a full second has passed since the
-                // previous tick, so a slow frame never skips several counts.
+                // previous tick or the box's first frame, so a slow frame never skips several
+                // counts.
+                if (lastTime == TimeSpan.Zero)
+                    lastTime = gameTime.TotalGameTime;
                 if ((gameTime.TotalGameTime - lastTime).TotalMilliseconds >= 1000)
                 {
                     lastTime = gameTime.TotalGameTime;
@@ -162,10 +165,11 @@ namespace Pixo.Screens.Core
                         exit = true;
                 }
             }
-            // A timeout counts as a cancel: it raises Cancelled and follows the same record-screen
-            // rule as pressing Escape or B.
+            // A timeout counts as a cancel, once: it raises Cancelled and follows the same
+            // record-screen rule as pressing Escape or B.
             if (exit)
             {
+                exit = false;
                 Cancelled(this, new PlayerIndexEventArgs(ControllingPlayer.Value));
                 if(isGameOverScreen && ShowRecordScreen)
                     ScreenManager.AddScreen(new NewRecord(false, ControllingPlayer.Value), ControllingPlayer);

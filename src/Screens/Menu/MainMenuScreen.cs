@@ -51,12 +51,14 @@ namespace Pixo.Screens.Menu
 
 
         /// <summary>
-        /// Each call adds a new SharedSaveDevice component to the game.
+        /// Each call adds a new SharedSaveDevice component to the game, in place of the one
+        /// selected before.
         /// </summary>
         void PromptMe(PlayerIndexEventArgs p)
         {
 
             EasyStorageSettings.SetSupportedLanguages(Language.Spanish);
+            if (Global.SaveDevice != null) ScreenManager.Game.Components.Remove((SaveDevice)Global.SaveDevice);
             SharedSaveDevice device = new SharedSaveDevice();
 
 
@@ -88,13 +90,14 @@ namespace Pixo.Screens.Menu
                 Global.SaveDevice = (EasyStorage.SaveDevice)s;
 
                 // Checks by type name that a MainMenuScreen is still in the stack before it pushes
-                // the mode screen. If several are present, one mode screen is added for each.
+                // the mode screen, once, however many are present.
                 foreach (var scr in this.ScreenManager.GetScreens())
                 {
                     if (scr.GetType().Name == "MainMenuScreen")
                     {
                         //Start the game.
                         this.ScreenManager.AddScreen(new SelectGameModeScreen(), p.PlayerIndex);
+                        break;
                     }
                 }
             };
