@@ -262,13 +262,13 @@ namespace Pixo.Engine.Players
             // CalculateAmount has to run before Amount is read, both by the power-up check below
             // and by sumaBonus or ResetScore later.
             Score.CalculateAmount();
-            // Points is added to the game total, but sumaBonus and ResetScore take away Amount.
-            // Those two only balance out if CalculateAmount leaves Amount consistent with the
-            // Points added here.
+            // Points is added to the game total, and CalculateAmount above adds the same Points to
+            // Amount, so Amount stays the sum of all this player added in the level: the Amount
+            // that sumaBonus and ResetScore take away.
             gameData.Score += Score.Points;
 
-            // Whether a power-up is generated depends on this turn's Amount and the current world
-            // level.
+            // Whether a power-up is generated depends on the level's running Amount and the
+            // current world level.
             if (world.GeneraPowerUp(Score.Amount, gameData.IndexWorldLevel)) GameBoard.GeneratePowerUp();
         }
 
@@ -339,8 +339,8 @@ namespace Pixo.Engine.Players
         }
 
         /// <summary>
-        /// Takes this turn's Amount back out of the shared total. It expects that Amount was added
-        /// earlier through SumScoreToGameData.
+        /// Takes Amount, the sum of every Points this player added through SumScoreToGameData in
+        /// the level, back out of the shared total.
         /// </summary>
         internal void ResetScore(GameData GameData)
         {
