@@ -127,10 +127,8 @@ namespace Pixo.Engine
         #region Utility 
         public int GetPorcentaje()
         {
-            // The integer arithmetic truncates before the float conversion. For example, pos_y 305
-            // gives 19500 / 390 = 50.
-            float porcentaje = ((pos_y - POS_Y_ORIGINAL) * 100) / (ALTURA_ORIGINAL - POS_Y_ORIGINAL);
-            return (int)porcentaje;
+            // Integer division truncates. For example, pos_y 305 gives 19500 / 390 = 50.
+            return ((pos_y - POS_Y_ORIGINAL) * 100) / (ALTURA_ORIGINAL - POS_Y_ORIGINAL);
         }
 
         /// <summary>

@@ -85,8 +85,7 @@ namespace Pixo.Engine.GameBoard
             // A new Random on each call is seeded from the clock, so calls in quick succession can
             // return the same world.
             Random rnd = new Random();
-            int num = rnd.Next(0, _worlds.Count);
-            return _worlds[num];
+            return _worlds[rnd.Next(0, _worlds.Count)];
         }
 
 

@@ -158,10 +158,9 @@ namespace Pixo.Screens.Core
                 {
                     lastTime = gameTime.TotalGameTime;
 
-                    int num = --cuentaAtras;
                     // The tick that moves the counter from 0 to -1 ends the box; 0 stays on screen
                     // for a whole second first.
-                    if (num == -1)
+                    if (--cuentaAtras == -1)
                         exit = true;
                 }
             }

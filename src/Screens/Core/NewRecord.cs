@@ -400,15 +400,14 @@ namespace Pixo.Screens.Core
             rgbcolor_fa[1] = tmp_fa.Next(1, 255);
             rgbcolor_fa[2] = tmp_fa.Next(1, 255);
 
-            Vector3 devolver = new Vector3(rgbcolor_fa[0] / 255f, rgbcolor_fa[1] / 255f, rgbcolor_fa[2] / 255f);
-            return devolver;
+            return new Vector3(rgbcolor_fa[0] / 255f, rgbcolor_fa[1] / 255f, rgbcolor_fa[2] / 255f);
         }
 
         void NuevaPosicionFA()
         {
             // Random top-left corner in a 1280x720 area; the texture can run past the right or
             // bottom edge.
-            xy_fa = new Vector2((float)rnd_xy_fa.Next(1, 1280), ((float)rnd_xy_fa.Next(1, 720)));
+            xy_fa = new Vector2(rnd_xy_fa.Next(1, 1280), rnd_xy_fa.Next(1, 720));
         }
 
     }

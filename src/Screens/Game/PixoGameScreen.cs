@@ -131,8 +131,7 @@ namespace Pixo.Screens.Game
                 throw new Exception("Is not a PixoGame Type Game");
             }
 
-            Engine.World world = game.GameData.GetActualWorld();
-            World = world;
+            World = game.GameData.GetActualWorld();
         }
 
         /// <summary>
@@ -199,7 +198,6 @@ namespace Pixo.Screens.Game
             
             TimeTexture = Content.Load<Texture2D>(World.TimerTextureWithPath);
 
-            movil_position2 = new Vector2(0, 0);
             // The second layer starts one texture width to the right so the two layers sit side by
             // side.
             movil_position2 = new Vector2(World.MovilTexture.Width,0);
@@ -257,12 +255,12 @@ namespace Pixo.Screens.Game
             movil_position += aDirection * aSpeed * (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (movil_position.X < (-World.MovilTexture.Width))
             {
-                movil_position.X = (float)World.MovilTexture.Width;
+                movil_position.X = World.MovilTexture.Width;
             }
             movil_position2 += aDirection * aSpeed * (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (movil_position2.X < (-World.MovilTexture.Width))
             {
-                movil_position2.X = (float)World.MovilTexture.Width;
+                movil_position2.X = World.MovilTexture.Width;
             }
 
             // While the Guide is open the timer stops and GamerServices is pumped; otherwise the

@@ -245,10 +245,10 @@ namespace Pixo.Screens.Game
             {
                 if (player.LastMove)
                 {
-                    // The (int) cast truncates toward zero. With equal valor_dano of 5, an AI move
-                    // worth 20 points gives 20 / 10 = 2, while the human's same move at line 832
-                    // gives 20 / 5 = 4.
-                    Players[0].Vida.HerirEnemigo((int)(player.LastPoints / (Players[1].Vida.valor_dano * 2)));
+                    // Integer division truncates toward zero. With equal valor_dano of 5, an AI move
+                    // worth 20 points gives 20 / 10 = 2, while the human's same move below gives
+                    // 20 / 5 = 4.
+                    Players[0].Vida.HerirEnemigo(player.LastPoints / (Players[1].Vida.valor_dano * 2));
                     // Cleared so that each move is applied only once. Damage is applied here in
                     // DrawPlayer, so it depends on this draw call running.
                     player.LastMove = false;
@@ -258,7 +258,7 @@ namespace Pixo.Screens.Game
             {
                 if (player.LastMove)
                 {
-                    Players[1].Vida.HerirEnemigo((int)(player.LastPoints / Players[0].Vida.valor_dano));
+                    Players[1].Vida.HerirEnemigo(player.LastPoints / Players[0].Vida.valor_dano);
                     player.LastMove = false;
                 }
             }
