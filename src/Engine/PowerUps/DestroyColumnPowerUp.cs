@@ -11,7 +11,7 @@ namespace Pixo.Engine.PowerUps
             int eliminateItems = 0;
 
             
-                    // Every cell in the row given by Coordenadas.X is set to -1, marking it
+                    // Every cell in the column given by Coordenadas.X is set to -1, marking it
                     // removed.
                     for (int j = 0; j < matrix.GetLength(1); j++)
                     {

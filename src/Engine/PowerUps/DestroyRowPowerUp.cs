@@ -19,15 +19,15 @@ namespace Pixo.Engine.PowerUps
         {
             // The count is always matrix.GetLength(0), because every cell along dimension 0 is set
             // to -1, including cells that already held -1.
-            int numRowsDestroyed = 0;
+            int numCellsDestroyed = 0;
             for (int i = 0; i < matrix.GetLength(0);i++ )
             {
                 // The second index stays at the truncated Coordenadas.Y, and only the first index
                 // varies, so exactly one line of the grid is marked.
                 matrix[i, (int)Coordenadas.Y] = -1;
-                numRowsDestroyed++;
+                numCellsDestroyed++;
             }
-            return numRowsDestroyed;
+            return numCellsDestroyed;
         }
 
     }

@@ -134,7 +134,7 @@ namespace Pixo.Screens.Core
             rgbcolor_fa = new float[3];
             color_fa = new Color(NuevoColor());
 
-            img_fuegoartificial = new Texture2D[5];
+            img_fuegoartificial = new Texture2D[MAX_FA];
             img_fuegoartificial[0] = content.Load<Texture2D>("Images/fx_fuegosartificiales/fa01");
             img_fuegoartificial[1] = content.Load<Texture2D>("Images/fx_fuegosartificiales/fa02");
             img_fuegoartificial[2] = content.Load<Texture2D>("Images/fx_fuegosartificiales/fa03");

@@ -130,7 +130,7 @@ namespace Pixo.Screens.Core
             Vector2 textPosition = viewportSize - textSize;
 
             // The background image is centered in the viewport.
-            Rectangle nopZone = new Rectangle((viewport.Width / 2) - 539 / 2, (viewport.Height / 2) - 454 / 2, 539, 454);
+            Rectangle backgroundRectangle = new Rectangle((viewport.Width / 2) - 539 / 2, (viewport.Height / 2) - 454 / 2, 539, 454);
             // Fading the panel's alpha with TransitionAlpha makes it appear and vanish with the
             // screen transition.
             Color colors = new Color(255, 255, 255, TransitionAlpha);
@@ -138,7 +138,7 @@ namespace Pixo.Screens.Core
             spriteBatch.Begin();
 
             // Draw the background rectangle.
-            spriteBatch.Draw(gradientTexture, nopZone, colors);
+            spriteBatch.Draw(gradientTexture, backgroundRectangle, colors);
             // The origin is scaled along with the text, so at .55 it moves the text about 96
             // pixels left and 165 pixels up from textPosition.
             Vector2 origin = new Vector2(175, 300);
